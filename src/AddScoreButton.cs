@@ -24,7 +24,8 @@ public class AddScoreButton : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if(addedScore){
+		// Not on WinScreen, where a report shows the golden-log text instead.
+		if(addedScore && Application.loadedLevel != 2){
 			gameObject.GetComponent<GUIText>().text = "Score Added!";
 		}
 	}

@@ -94,8 +94,6 @@ public class BillControllerScript : MonoBehaviour {
 				// Blocks any further hit until BillDoneChopping clears it.
 				chopping = true;
 
-				ConveyorBeltScript.checkAchievements = true;
-
 			}
 
 

@@ -202,8 +202,8 @@ public class ConveyorBeltScript : MonoBehaviour {
 
 	void FixedUpdate () {
 	
-		// Runs only after a log hit sets the flag. An achievement is marked done only on success,
-		// so failed reports are retried on the next hit.
+		// Runs only after a chopped log sets the flag. An achievement is marked done only on success,
+		// so failed reports are retried on the next chopped log.
 		if (checkAchievements == true) {
 
 			if(BillControllerScript.totalLogCount >= 20 && jrlogger == false){

@@ -37,6 +37,8 @@ public class LogScript : MonoBehaviour {
 		Destroy(gameObject);
 		// Called by an animation event once the split finishes.
 		BillControllerScript.totalLogCount ++;
+		// Checked after the count, so the 100th log still reports the golden log before WinScreen.
+		ConveyorBeltScript.checkAchievements = true;
 	}
 
 }

@@ -9,6 +9,8 @@ public class LoseScript : MonoBehaviour {
 	anim = gameObject.GetComponent<Animator>();
 		// BillControllerScript.anim is static, so Bill turns sad without a reference to him.
 		BillControllerScript.anim.Play ("BillSad");
+		// Verifies the web page's user again, so that GameJoltAPIManager posts the lost round.
+		GJAPIHelper.Users.GetFromWeb (GJAPI.Users.Verify);
 	}
 	
 	/// <summary>

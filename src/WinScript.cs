@@ -7,6 +7,9 @@ public class WinScript : MonoBehaviour {
 		// Shows the Game Jolt login only while no user is verified.
 		if (!GameJoltAPIManager.userVerified) {
 			GJAPIHelper.Users.ShowLogin ();
+		} else {
+			// Verifies the user again, so that GameJoltAPIManager posts the golden log.
+			GJAPIHelper.Users.GetFromWeb (GJAPI.Users.Verify);
 		}
 	}
 	
