@@ -119,19 +119,23 @@ public static class Program {
 	static void WinScreen () {
 		MainCamera();
 		Make("WinScript", 0, 0).AddComponent<WinScript>();
-		Text(Make("AddScoreButton", 0, -1), "Add Score").AddComponent<AddScoreButton>();
-		Text(Make("ScoreButton", 0, -2), "Leaderboard").AddComponent<ScoreButtonScript>();
+		ScoreButtons(true);
+	}
+
+	// The AddScoreButton and the ScoreButton, in WinScreen or as the lose sign's prefabs.
+	static Transform[] ScoreButtons (bool inScene) {
+		GameObject addScore = Text(Make("AddScoreButton", 0, -1, inScene), "Add Score"), score = Text(Make("ScoreButton", 0, -2, inScene), "Leaderboard");
+		addScore.AddComponent<AddScoreButton>();
+		score.AddComponent<ScoreButtonScript>();
+		return new[] { addScore.transform, score.transform };
 	}
 
 	static Transform LoseSign () {
-		GameObject scoreButton = Text(Make("ScoreButton", 0, -2, false), "Leaderboard");
-		scoreButton.AddComponent<ScoreButtonScript>();
-		GameObject addScoreButton = Text(Make("AddScoreButton", 0, -1, false), "Add Score");
-		addScoreButton.AddComponent<AddScoreButton>();
+		Transform[] buttons = ScoreButtons(false);
 		GameObject sign = Make("LoseSign", 0, 2, false);
 		LoseScript lose = sign.AddComponent<LoseScript>();
-		lose.ScoreButton = scoreButton.transform;
-		lose.AddScoreButton = addScoreButton.transform;
+		lose.AddScoreButton = buttons[0];
+		lose.ScoreButton = buttons[1];
 		Clip(sign, "YoureFired", 1, "EndFiredAnimation").entry = "YoureFired";
 		return sign.transform;
 	}
