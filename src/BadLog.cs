@@ -10,9 +10,7 @@ public class BadLog : MonoBehaviour {
 		anim = GetComponent<Animator>();
 
 		// Integer Random.Range excludes the upper bound, so this picks MoldLog1 to MoldLog3.
-		string num = string.Format ("MoldLog{0}", Random.Range (1, 4));
-
-		anim.Play(num);
+		anim.Play(string.Format ("MoldLog{0}", Random.Range (1, 4)));
 	}
 	
 	// Update is called once per frame

@@ -7,8 +7,7 @@ public class LogScript : MonoBehaviour {
 	void Start () {
 		anim = gameObject.GetComponent<Animator>();
 		// Integer Random.Range excludes the upper bound, so this plays Log1, Log2 or Log3.
-		string anims = string.Format("Log{0}", Random.Range(1,4));
-		anim.Play(anims);
+		anim.Play(string.Format("Log{0}", Random.Range(1,4)));
 	}
 	
 	// Update is called once per frame
