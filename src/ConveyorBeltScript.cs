@@ -242,7 +242,7 @@ public class ConveyorBeltScript : MonoBehaviour {
 				})	;
 			}
 			
-			if(BillControllerScript.totalLogCount >= 100 && thegoldenlog == false){
+			if(BillControllerScript.totalLogCount >= Win && thegoldenlog == false){
 				Social.ReportProgress("ACHIEVEMENT_GOLDEN_LOG_ID_PLACEHOLDER", 100.0f, (bool success) => {
 					// handle success or failure
 					if(success){
